@@ -176,6 +176,19 @@ public class ManLevel : MonoBehaviour {
                 }
             }
         }
+        // The arrows page one screen and Back leaves the picker, but not while a swipe is under way.
+        if (!bMove && Input.GetMouseButtonUp(0))
+        {
+            Camera cam = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera));
+            RaycastHit hitt;
+            Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hitt, Mathf.Infinity, 1 << 8);
+            if (null != hitt.transform && hitt.transform.gameObject == RightObj)
+                MoveTo(mCurPos - mwidth);
+            else if (null != hitt.transform && hitt.transform.gameObject == LeftObj)
+                MoveTo(mCurPos + mwidth);
+            else if (null != hitt.transform && hitt.transform.gameObject.name == "Back")
+                ChangeToLoading("start");
+        }
         if (Input.touchCount > 0)
         {
             Touch touch = Input.GetTouch(0);
