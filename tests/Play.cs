@@ -108,6 +108,7 @@ public sealed class Play : IDisposable
 
     public void Dispose()
     {
+        Assert.DoesNotContain(Lines, line => line.StartsWith("error"));
         if (Directory.Exists(Dir))
             Directory.Delete(Dir, true);
     }
