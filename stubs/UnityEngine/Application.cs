@@ -158,7 +158,6 @@ namespace UnityEngine
     {
         internal static bool buttonDown;
         internal static bool buttonUp;
-        internal static KeyCode keyDown;
         internal static Vector3 pointer;
         internal static Touch[] touches = new Touch[0];
 
@@ -174,7 +173,7 @@ namespace UnityEngine
 
         public static bool anyKey
         {
-            get { return buttonDown || keyDown != KeyCode.None; }
+            get { return buttonDown; }
         }
 
         public static bool GetMouseButtonDown(int button)
@@ -192,9 +191,10 @@ namespace UnityEngine
             return touches[index];
         }
 
+        // The host types no keys.
         public static bool GetKeyDown(KeyCode key)
         {
-            return key == keyDown;
+            return false;
         }
     }
 

@@ -96,11 +96,7 @@ namespace UnityEngine
                 LoadPending();
             StartPending();
             Physics.Step(FrameTime);
-            foreach (MonoBehaviour b in new List<MonoBehaviour>(Live<MonoBehaviour>()))
-            {
-                if (b.started && !b.destroyed && b.gameObject.activeInHierarchy)
-                    Call(b, "Update");
-            }
+            CallStarted("Update");
             StepRoutines();
             foreach (GameObject go in objects.ToArray())
             {
@@ -112,14 +108,19 @@ namespace UnityEngine
                         ((AudioSource)c).Tick(FrameTime);
                 }
             }
-            foreach (MonoBehaviour b in new List<MonoBehaviour>(Live<MonoBehaviour>()))
-            {
-                if (b.started && !b.destroyed && b.gameObject.activeInHierarchy)
-                    Call(b, "OnGUI");
-            }
+            CallStarted("OnGUI");
             DestroyPending();
             SetInput(false, false, Input.pointer);
             frameCount++;
+        }
+
+        private static void CallStarted(string name)
+        {
+            foreach (MonoBehaviour b in new List<MonoBehaviour>(Live<MonoBehaviour>()))
+            {
+                if (b.started && !b.destroyed && b.gameObject.activeInHierarchy)
+                    Call(b, name);
+            }
         }
 
         private static void LoadPending()
@@ -227,11 +228,13 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Instantiate(GameObject original)
+        internal static GameObject Instantiate(GameObject original, Vector3? position)
         {
             int first = objects.Count;
             GameObject clone = Clone(original, null);
             clone.name = original.name + "(Clone)";
+            if (position.HasValue)
+                clone.transform.position = position.Value;
             AwakeFrom(first);
             return clone;
         }

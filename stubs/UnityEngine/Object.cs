@@ -12,14 +12,12 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            return Engine.Instantiate((GameObject)original);
+            return Engine.Instantiate((GameObject)original, null);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject clone = Engine.Instantiate((GameObject)original);
-            clone.transform.position = position;
-            return clone;
+            return Engine.Instantiate((GameObject)original, position);
         }
 
         public static void Destroy(Object obj)
