@@ -43,17 +43,17 @@ public class Host
     public void Swipe(float x, float y, float dx)
     {
         Vector3 at = new Vector3(x, y, 0);
-        Engine.SetInput(true, false, at, new Touch { phase = TouchPhase.Began, position = at });
+        Engine.SetInput(true, false, at, new Touch { phase = TouchPhase.Began });
         Engine.Frame();
         while (dx != 0)
         {
             float step = Math.Sign(dx) * Math.Min(30, Math.Abs(dx));
             dx -= step;
             at.x += step;
-            Engine.SetInput(false, false, at, new Touch { phase = TouchPhase.Moved, position = at, deltaPosition = new Vector2(step, 0) });
+            Engine.SetInput(false, false, at, new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(step, 0) });
             Engine.Frame();
         }
-        Engine.SetInput(false, true, at, new Touch { phase = TouchPhase.Ended, position = at });
+        Engine.SetInput(false, true, at, new Touch { phase = TouchPhase.Ended });
         Engine.Frame();
     }
 

@@ -11,7 +11,6 @@ public static class Scenes
     public static void Register(string helpUrl)
     {
         atlas = new exAtlas();
-        atlas.name = "ui";
         for (int set = 1; set <= 4; set++)
         {
             for (int digit = 0; digit < 10; digit++)

@@ -135,15 +135,12 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 position;
         public Vector2 deltaPosition;
     }
 
@@ -229,7 +226,6 @@ namespace UnityEngine
     public class WWW
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        public string error;
 
         public WWW(string url)
         {
@@ -238,9 +234,8 @@ namespace UnityEngine
             {
                 bytes = client.GetByteArrayAsync(url).GetAwaiter().GetResult();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                error = e.Message;
                 bytes = new byte[0];
             }
             isDone = true;

@@ -20,7 +20,6 @@ namespace UnityEngine
             Vector3 eye = transform.position;
             Ray ray = new Ray();
             ray.origin = new Vector3(eye.x + (position.x - Screen.width / 2f) * unit, eye.y + (position.y - Screen.height / 2f) * unit, eye.z);
-            ray.direction = new Vector3(0, 0, 1);
             return ray;
         }
 
@@ -183,19 +182,18 @@ namespace UnityEngine
 
     public class BoxCollider : Component
     {
-        public Vector3 center;
         public Vector3 size;
 
-        internal bool Contains(float x, float y, Vector3 offset)
+        internal bool Contains(float x, float y)
         {
-            Vector3 c = transform.position + center + offset;
+            Vector3 c = transform.position;
             return System.Math.Abs(x - c.x) * 2 <= size.x && System.Math.Abs(y - c.y) * 2 <= size.y;
         }
 
         internal bool Overlaps(BoxCollider other, Vector3 offset)
         {
-            Vector3 a = transform.position + center + offset;
-            Vector3 b = other.transform.position + other.center;
+            Vector3 a = transform.position + offset;
+            Vector3 b = other.transform.position;
             return System.Math.Abs(a.x - b.x) * 2 < size.x + other.size.x && System.Math.Abs(a.y - b.y) * 2 < size.y + other.size.y;
         }
     }
@@ -223,7 +221,7 @@ namespace UnityEngine
             BoxCollider nearest = null;
             foreach (BoxCollider box in Engine.Live<BoxCollider>())
             {
-                if ((layerMask & (1 << box.gameObject.layer)) == 0 || !box.Contains(ray.origin.x, ray.origin.y, Vector3.zero))
+                if ((layerMask & (1 << box.gameObject.layer)) == 0 || !box.Contains(ray.origin.x, ray.origin.y))
                     continue;
                 if (nearest == null || box.transform.position.z < nearest.transform.position.z)
                     nearest = box;

@@ -5,7 +5,6 @@ using UnityEngine;
 
 public class exAtlas
 {
-    public string name = "";
     public List<string> elementNames = new List<string>();
 
     // The position of the name among the elements, -1 when absent.
