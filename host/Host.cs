@@ -6,8 +6,6 @@ using UnityEngine;
 
 public class Host
 {
-    // The Java class of the phone's activity, which the scripts look up to show ads and share.
-    const string ActivityClass = "com/calritix/collider/jewels/DestroyerBombActivity";
     readonly Action<string> output;
 
     public Host(int width, int height, string dataDir, string helpUrl, Action<string> output)
@@ -18,7 +16,6 @@ public class Host
         Screen.width = width;
         Screen.height = height;
         Application.persistentDataPath = dataDir;
-        AndroidJNI.activityClass = ActivityClass;
         Scenes.Register(helpUrl);
         Application.LoadLevel("movie");
         Engine.Frame();

@@ -1,6 +1,7 @@
 // Stand-in for the phone's Java side as the scripts reach it through AndroidJNI: classes, fields
-// and methods are handles to their names; the current activity is an instance of the class that
-// the host names, and a void call on it prints the method and its int argument.
+// and methods are handles to their names; the current activity is an instance of the game's own
+// activity class, which is any class outside Unity's com/unity3d/ package, and a void call on it
+// prints the method and its int argument.
 using System;
 using System.Collections.Generic;
 
@@ -13,8 +14,6 @@ namespace UnityEngine
 
     public static class AndroidJNI
     {
-        // The Java class of the activity that runs the game, as the host sets it.
-        public static string activityClass = "";
         private static readonly List<string[]> handles = new List<string[]>();
 
         private static IntPtr Handle(params string[] entry)
@@ -52,7 +51,7 @@ namespace UnityEngine
         public static IntPtr GetStaticObjectField(IntPtr cls, IntPtr field)
         {
             if (Entry(field)[2] == "currentActivity")
-                return Handle("object", activityClass, "");
+                return Handle("activity", "", "");
             return IntPtr.Zero;
         }
 
@@ -63,7 +62,7 @@ namespace UnityEngine
 
         public static bool IsInstanceOf(IntPtr obj, IntPtr cls)
         {
-            return Entry(obj)[0] == "object" && Entry(obj)[1] == Entry(cls)[1];
+            return Entry(obj)[0] == "activity" && Entry(cls)[0] == "class" && !Entry(cls)[1].StartsWith("com/unity3d/");
         }
 
         public static void CallVoidMethod(IntPtr obj, IntPtr methodID, jvalue[] args)
