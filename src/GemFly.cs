@@ -81,17 +81,17 @@ public class GemFly : MonoBehaviour {
 		
 		if(type == 1)
 		{
-			// 57.29578 converts radians to degrees; Atan only returns -90..90, so a negative
-			// result is shifted into 0..180.
-			mCurAngle = Mathf.Atan((y0-mCircley)/(x0-mCirclex))*57.29578f;
+			// 57.29578 converts radians to degrees; Atan2 returns -180..180, so a negative
+			// result is shifted into 0..360.
+			mCurAngle = Mathf.Atan2(y0-mCircley, x0-mCirclex)*57.29578f;
 			if(mCurAngle < 0)
 			{
-				mCurAngle = 180 + mCurAngle;
+				mCurAngle = 360 + mCurAngle;
 			}
 			mDestAngle = mCurAngle + constangle;
 		}else
 		{
-			mCurAngle = Mathf.Atan((mCircley-y0)/(x0-mCirclex))*57.29578f;
+			mCurAngle = Mathf.Atan2(mCircley-y0, x0-mCirclex)*57.29578f;
 			mDestAngle = mCurAngle + constangle;
 		}
 	}

@@ -52,12 +52,12 @@ public class HelpSce : MonoBehaviour {
 				if(Help1.transform.position.y < 80)
 					Shudu1 = 0 - Shudu1;
 			}
-			// "progress" is looked up until found; until it exists, Help2 is positioned from a
-			// null reference.
+			// "progress" is looked up until found; Help2 is placed beside it once it exists.
 			if(Progress == null)
 			{
 				Progress = GameObject.Find ("progress");
-				Help2.transform.position = new Vector3(Progress.transform.position.x - 100,15,Help2.transform.position.z);
+				if(Progress != null)
+					Help2.transform.position = new Vector3(Progress.transform.position.x - 100,15,Help2.transform.position.z);
 			}
 			if(Progress != null)
 			{

@@ -86,7 +86,7 @@ public class HintObj : MonoBehaviour {
 	public void AlphaNumDis()
 	{
 		// States 9 and 10 mean the final fade is running or done; later calls do nothing.
-		if(mState > 9)
+		if(mState >= 9)
 			return;
 		if(bDisplayHint)
 		{
@@ -233,6 +233,7 @@ public class HintObj : MonoBehaviour {
 			if(!bDisplayHint)
 			{
 				HintBut.active = false;
+				mState = 10;
 			}else
 			{
 				mState = 1;

@@ -104,12 +104,13 @@ public class LevelObj : MonoBehaviour {
 			if(Input.GetTouch(0).phase == TouchPhase.Ended)
 			{
 				// bMove clears only when touch 0 ends, after this frame's input has already been
-				// skipped.
+				// skipped; the unlocked look below is applied again, so a drag leaves no pressed tile.
 				bMove = false;
+				bchange = false;
 			}
 		}
-		// Applies the unlocked look once, for indices 0 to 49; bchange is set only when the data
-		// object is found.
+		// Applies the unlocked look once, and again after each touch ends, for indices 0 to 49;
+		// bchange is set only when the data object is found.
 		if(!bchange && LevelNum>=0 && LevelNum < 50)
 		{
 			{

@@ -307,8 +307,13 @@ public class MUIObj : MonoBehaviour {
     /// </summary>
     public void StartHelp()
     {
-        // The shared fade fields are overwritten here, so starting help while the opening cover
-        // fade is still running changes its timing as well.
+        // The fade fields below are shared with the opening cover, so a cover still fading is
+        // removed here; state 0 does not come back to finish it.
+        if (ObjWhite != null)
+        {
+            DestroyObject(ObjWhite);
+            ObjWhite = null;
+        }
         StartAlpha = 1.0f;
         EndAlpha = 0.0f;
         UseTime = 1.0f;

@@ -14,8 +14,8 @@ public class MusicBut : MonoBehaviour {
 	public string upName = "";				/** 按钮弹起图片名称 */
 	
 	/// <summary>
-	/// Same setup as Start. Update calls it again each frame until the tagged "data" object is
-	/// found.
+	/// Same setup as Start. Update calls it again once a tagged "data" object appears, so a toggle
+	/// made without one is not undone by the saved preference.
 	/// </summary>
 	void Init(){ 
 		GameObject g = GameObject.FindGameObjectWithTag("data");
@@ -55,7 +55,7 @@ public class MusicBut : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// 如果还没有取得ManData，重新初始化
-		if(MD == null){
+		if(MD == null && GameObject.FindGameObjectWithTag("data") != null){
 			Init();
 		}
 		

@@ -29,8 +29,8 @@ public class SoundObj : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// Same as Start; Update retries it every frame while MD is still null, so a data object
-	/// created later is picked up.
+	/// Same as Start; Update calls it once a data object created later appears, so it is picked
+	/// up and a toggle made without one is not undone by the saved preference.
 	/// </summary>
 	void Init () {
 		GameObject g = GameObject.FindGameObjectWithTag("data");
@@ -47,7 +47,7 @@ public class SoundObj : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		if(null == MD){
+		if(null == MD && GameObject.FindGameObjectWithTag("data") != null){
 			Init();
 		}
 		// Press shows the opposite state's sprite as feedback when over this button; pressing

@@ -65,8 +65,8 @@ public class UiObj : MonoBehaviour {
 		GameObject g = GameObject.FindGameObjectWithTag("data");
 		if(g != null){
 			MD = (ManData)g.GetComponent(typeof(ManData));
+			DisplayLevelNum();
 		}
-		DisplayLevelNum();
 		// On narrow screens the menu button is hidden, matching the different ad position.
 		if(c.aspect<1.5f){
 			GameObject obj = (GameObject)GameObject.Find("menu");

@@ -18,7 +18,7 @@ public class help : MonoBehaviour {
 		}else {
 			www = new WWW(url);
 			yield return www;
-			if(www.isDone){
+			if(www.isDone && www.error == null){
 				CreateFile("bomb_expert.png",www.bytes);
 			}
 			tex = www.texture;

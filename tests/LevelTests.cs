@@ -4,6 +4,11 @@ using Xunit;
 
 public class LevelTests
 {
+    static double Distance(Vector3 a, Vector3 b)
+    {
+        return System.Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
+    }
+
     [Fact]
     public void RemovingThePiecesBreaksTheJewelsWinsAndUnlocks()
     {
@@ -13,7 +18,21 @@ public class LevelTests
         p.Do("wait 1");
         Assert.Null(Play.Find("NDisRec"));
         Assert.True(Play.Find("jewel1").transform.position.y < 90);
-        p.Do("wait 6");
+        // The flying gem leaves from where the jewels broke and arcs up to the pocket, no jump.
+        Vector3? last = null;
+        double jump = 0;
+        for (int frame = 0; frame < 180; frame++)
+        {
+            p.Do("wait 0.034");
+            GameObject fly = Play.Find("FlyObj(Clone)");
+            if (fly == null)
+                continue;
+            if (last != null)
+                jump = System.Math.Max(jump, Distance(fly.transform.position, last.Value));
+            last = fly.transform.position;
+        }
+        Assert.InRange(jump, 1, 20);
+        Assert.InRange(Distance(last.Value, new Vector3(-150, 240, 0)), 0, 20);
         p.Saw("sound play jewelscollidog", "sound play jewelsflyog", "sound play flypocketog");
         Assert.Equal(1, p.Count("sound play jewelscollidog"));
         Assert.Null(Play.Find("jewel1"));

@@ -62,6 +62,15 @@ public class MenuTests
         p.Do("wait 1");
         p.Saw("sound play menubutog", "android ShareApp", "android gaShowMoreGame", "android adsplashActivty",
             "android EndAd", "scene select");
+
+        // Help opened while the white cover is still fading takes the cover away.
+        p.Restart();
+        p.Do("wait 0.5", "tap 1 1", "wait 0.5");
+        Assert.NotNull(Play.Find("bgwhite"));
+        p.TapOn("HelpBut");
+        p.Do("wait 1.5");
+        Assert.Null(Play.Find("bgwhite"));
+        Assert.Equal(1, Play.Alpha(Play.Find("Intro")));
     }
 
     [Fact]
@@ -129,6 +138,17 @@ public class MenuTests
         int requests = 0;
         using HttpListener server = new HttpListener();
         server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+
+        // A failed first fetch keeps nothing, so the next launch asks again.
+        using Play p = new Play(helpUrl: url).ToMenu();
+        p.TapOn("HelpBut");
+        p.Do("wait 1.5");
+        Assert.Equal(1, p.Count("www " + url));
+        Assert.False(File.Exists(Path.Combine(p.Dir, "bomb_expert.png")));
+        p.Restart();
+        p.ToMenu();
+        p.Lines.Clear();
+
         server.Start();
         new Thread(() =>
         {
@@ -148,7 +168,6 @@ public class MenuTests
             }
         }) { IsBackground = true }.Start();
 
-        using Play p = new Play(helpUrl: url).ToMenu();
         for (int launch = 0; launch < 2; launch++)
         {
             p.TapOn("HelpBut");

@@ -234,14 +234,18 @@ namespace UnityEngine
             {
                 bytes = client.GetByteArrayAsync(url).GetAwaiter().GetResult();
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 bytes = new byte[0];
+                error = e.Message;
             }
             isDone = true;
         }
 
         public bool isDone { get; private set; }
+
+        // Null when the answer came; else why it failed.
+        public string error { get; private set; }
 
         public byte[] bytes { get; private set; }
 

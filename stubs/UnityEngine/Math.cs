@@ -131,9 +131,9 @@ namespace UnityEngine
             return (float)System.Math.Sqrt(f);
         }
 
-        public static float Atan(float f)
+        public static float Atan2(float y, float x)
         {
-            return (float)System.Math.Atan(f);
+            return (float)System.Math.Atan2(y, x);
         }
 
         public static float Sin(float f)
