@@ -4,11 +4,6 @@ using Xunit;
 
 public class LevelTests
 {
-    static double Distance(Vector3 a, Vector3 b)
-    {
-        return System.Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
-    }
-
     [Fact]
     public void RemovingThePiecesBreaksTheJewelsWinsAndUnlocks()
     {
@@ -20,7 +15,7 @@ public class LevelTests
         Assert.True(Play.Find("jewel1").transform.position.y < 90);
         // The flying gem leaves from where the jewels broke and arcs up to the pocket, no jump.
         Vector3? last = null;
-        double jump = 0;
+        float jump = 0;
         for (int frame = 0; frame < 180; frame++)
         {
             p.Do("wait 0.034");
@@ -28,11 +23,11 @@ public class LevelTests
             if (fly == null)
                 continue;
             if (last != null)
-                jump = System.Math.Max(jump, Distance(fly.transform.position, last.Value));
+                jump = System.Math.Max(jump, Vector2.Distance(fly.transform.position, last.Value));
             last = fly.transform.position;
         }
         Assert.InRange(jump, 1, 20);
-        Assert.InRange(Distance(last.Value, new Vector3(-150, 240, 0)), 0, 20);
+        Assert.InRange(Vector2.Distance(last.Value, new Vector2(-150, 240)), 0, 20);
         p.Saw("sound play jewelscollidog", "sound play jewelsflyog", "sound play flypocketog");
         Assert.Equal(1, p.Count("sound play jewelscollidog"));
         Assert.Null(Play.Find("jewel1"));
