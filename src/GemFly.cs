@@ -56,21 +56,21 @@ public class GemFly : MonoBehaviour {
 			return;
 		}else if(z > 0)
 		{
-			float mCircleX1 = (-f + Mathf.Sqrt(z))/(2*e);
-			float mCircleX2 = (-f - Mathf.Sqrt(z))/(2*e);
+			float mCircleY1 = (-f + Mathf.Sqrt(z))/(2*e);
+			float mCircleY2 = (-f - Mathf.Sqrt(z))/(2*e);
 			// type is set to 1 above, so only the smaller root is ever picked here.
 			if(type == 0)
 			{
-				if(mCircleX1 > mCircleX2)
-					mCircley = mCircleX1;
+				if(mCircleY1 > mCircleY2)
+					mCircley = mCircleY1;
 				else
-					mCircley = mCircleX2;
+					mCircley = mCircleY2;
 			}else if(type == 1)
 			{
-				if(mCircleX1 > mCircleX2)
-					mCircley = mCircleX2;
+				if(mCircleY1 > mCircleY2)
+					mCircley = mCircleY2;
 				else
-					mCircley = mCircleX1;
+					mCircley = mCircleY1;
 			}
 		}else if(z == 0)
 		{
@@ -81,9 +81,8 @@ public class GemFly : MonoBehaviour {
 		
 		if(type == 1)
 		{
-			// 57.29578 converts radians to degrees; Atan2 returns -180..180, so a negative
-			// result is shifted into 0..360.
-			mCurAngle = Mathf.Atan2(y0-mCircley, x0-mCirclex)*57.29578f;
+			// Atan2 returns -180..180 degrees, so a negative result is shifted into 0..360.
+			mCurAngle = Mathf.Atan2(y0-mCircley, x0-mCirclex)*Mathf.Rad2Deg;
 			if(mCurAngle < 0)
 			{
 				mCurAngle = 360 + mCurAngle;
@@ -91,7 +90,7 @@ public class GemFly : MonoBehaviour {
 			mDestAngle = mCurAngle + constangle;
 		}else
 		{
-			mCurAngle = Mathf.Atan2(mCircley-y0, x0-mCirclex)*57.29578f;
+			mCurAngle = Mathf.Atan2(mCircley-y0, x0-mCirclex)*Mathf.Rad2Deg;
 			mDestAngle = mCurAngle + constangle;
 		}
 	}
@@ -106,20 +105,20 @@ public class GemFly : MonoBehaviour {
 		{
 			// Advances 90 degrees per second, so the quarter arc takes about one second.
 			mCurAngle = mCurAngle + angelshudu*Time.deltaTime;
-			float xx = fradio * Mathf.Cos(mCurAngle*0.017453292f);
-			float yy = 0-fradio * Mathf.Sin(mCurAngle*0.017453292f);
+			float xx = fradio * Mathf.Cos(mCurAngle*Mathf.Deg2Rad);
+			float yy = 0-fradio * Mathf.Sin(mCurAngle*Mathf.Deg2Rad);
 			float x = mCirclex+xx;
 			float y = mCircley+yy;
-			base.transform.position = new Vector3(x,y,base.transform.position.z);
+			transform.position = new Vector3(x,y,transform.position.z);
 		}
 		else if(type == 1)
 		{
 			mCurAngle = mCurAngle + angelshudu*Time.deltaTime;
-			float xx = fradio * Mathf.Cos(mCurAngle*0.017453292f);
-			float yy = fradio * Mathf.Sin(mCurAngle*0.017453292f);
+			float xx = fradio * Mathf.Cos(mCurAngle*Mathf.Deg2Rad);
+			float yy = fradio * Mathf.Sin(mCurAngle*Mathf.Deg2Rad);
 			float x = mCirclex+xx;
 			float y = mCircley+yy;
-			base.transform.position = new Vector3(x,y,base.transform.position.z);
+			transform.position = new Vector3(x,y,transform.position.z);
 		}
 		// Reaching constangle past the start angle means the arc is done; this check also runs
 		// once right after Init, even when type is -1.
@@ -129,8 +128,8 @@ public class GemFly : MonoBehaviour {
 			ManData data = (ManData)obj.GetComponent(typeof(ManData));
 			data.PlaySource("flypocketog",false,1);
 			GameObject pocket = GameObject.Find("pocket");
-			UnityEngine.Object.Instantiate(LightObj,new Vector3(pocket.transform.position.x+73,pocket.transform.position.y+49,pocket.transform.position.z-2), Quaternion.identity);
-			UnityEngine.Object.DestroyObject(base.gameObject);
+			Instantiate(LightObj,new Vector3(pocket.transform.position.x+73,pocket.transform.position.y+49,pocket.transform.position.z-2), Quaternion.identity);
+			DestroyObject(gameObject);
 		}
 	}
 }

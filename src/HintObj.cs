@@ -107,7 +107,7 @@ public class HintObj : MonoBehaviour {
 				}
 			}
 			HintBut.renderer.materials[0].color = new Color (HintBut.renderer.materials[0].color.r,HintBut.renderer.materials[0].color.g,HintBut.renderer.materials[0].color.b,Mathf.Clamp01(alpha));
-			UnityEngine.Object.Instantiate(ButDis,new Vector3(HintBut.transform.position.x,HintBut.transform.position.y,HintBut.transform.position.z-1), Quaternion.identity);
+			Instantiate(ButDis,new Vector3(HintBut.transform.position.x,HintBut.transform.position.y,HintBut.transform.position.z-1), Quaternion.identity);
 			// Only AlphaNumDisDeal runs in state 9; the states below stop advancing.
 			mState = 9;
 		}

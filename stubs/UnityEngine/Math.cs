@@ -110,6 +110,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Infinity = float.PositiveInfinity;
+        public const float Rad2Deg = 57.29578f;
+        public const float Deg2Rad = 0.017453292f;
 
         public static float Clamp01(float value)
         {
