@@ -139,13 +139,12 @@ public class MUIObj : MonoBehaviour {
             CallAdDisplay(2);
         }
 		
-        GameObject objdata = null;
         // The data object is marked to survive scene loads, so returning to the menu must not
         // create a second copy; one is made only when none tagged "data" exists yet.
         GameObject[] datas = GameObject.FindGameObjectsWithTag("data");
         if (datas.Length == 0)
         {
-            objdata = Instantiate(ObjData) as GameObject;
+            Instantiate(ObjData);
         }
     }
 

@@ -49,12 +49,7 @@ public class ManageDis : MonoBehaviour
         if (ColliderList.Count == 0)
         {
             GameObject[] gemarray = GameObject.FindGameObjectsWithTag("PIECE");
-            bool bflag = false;
             if (gemarray.Length == 0)
-                bflag = true;
-            
-           
-            if(bflag)
                 SetGameOver(0);
         }
     } 
@@ -82,7 +77,7 @@ public class ManageDis : MonoBehaviour
             CollidData collidobj = ColidList.ToArray()[index];
             GameObject gpobj = Instantiate(PieceGemObj) as GameObject;
             gpobj.transform.position = new Vector3(collidobj.pos.x, collidobj.pos.y, collidobj.pos.z - 1);
-            GameObject flyobj = Instantiate(FlyObj, collidobj.pos, Quaternion.identity) as GameObject;
+            Instantiate(FlyObj, collidobj.pos, Quaternion.identity);
             ColidList.RemoveAt(index);
           
         }

@@ -125,7 +125,7 @@ public class MusicBut : MonoBehaviour {
 					// If no data object exists, only the local state and the sprite change;
 					// nothing is saved and the music is not touched.
 					if(MD != null){
-						MD.music = (int)music;
+						MD.music = music;
 						if(music == 1){
 							// 开启背景音乐
 							MD.PlaySource("menubgog", true, 2);
@@ -139,10 +139,9 @@ public class MusicBut : MonoBehaviour {
 					}
 				}else{
 					exSprite sp = (exSprite)GetComponent(typeof(exSprite));
-					exSpriteBase epl = (exSpriteBase)sp;
 					// A scale above 1 is reset to 1 on a release that misses this button.
-					if(epl.scale.x > 1.0f){
-						epl.scale = new Vector2(1.0f, 1.0f);
+					if(sp.scale.x > 1.0f){
+						sp.scale = new Vector2(1.0f, 1.0f);
 					}
 					if(music == 0){
 						sp.SetSprite(sp.atlas, sp.atlas.GetIndexByName(downName));

@@ -9,7 +9,7 @@ public class StarObj : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		GameObject g =((Transform) transform.parent).gameObject;
+		GameObject g =transform.parent.gameObject;
 		LevelObj s = (LevelObj )g.GetComponent(typeof(LevelObj));
 		DisplayStar(s.GetLevelNum());
 	}

@@ -39,7 +39,7 @@ public class UiObj : MonoBehaviour {
         {
 				 jvalue[] jValArray = new jvalue[1];
         		jValArray[0] = new jvalue();
-        		jValArray[0].i = (int)pos;
+        		jValArray[0].i = pos;
         		AndroidJNI.CallVoidMethod(obj_Activity, MethodId_Toast, jValArray);
         }
 	}
@@ -69,22 +69,22 @@ public class UiObj : MonoBehaviour {
 		}
 		// On narrow screens the menu button is hidden, matching the different ad position.
 		if(c.aspect<1.5f){
-			GameObject obj = (GameObject)GameObject.Find("menu");
+			GameObject obj = GameObject.Find("menu");
 			obj.SetActive(false);
 		}
 	}
 	
 	void MoveObj(float movex)
 	{
-		GameObject obj = (GameObject)GameObject.Find("replay");
+		GameObject obj = GameObject.Find("replay");
 		obj.transform.Translate(-movex,0,0);
-		obj = (GameObject)GameObject.Find("Level");
+		obj = GameObject.Find("Level");
 		obj.transform.Translate(-movex,0,0);
-		obj = (GameObject)GameObject.Find("pocket");
+		obj = GameObject.Find("pocket");
 		obj.transform.Translate(-movex,0,0);
-		obj = (GameObject)GameObject.Find("menu");
+		obj = GameObject.Find("menu");
 		obj.transform.Translate(movex,0,0);
-		obj = (GameObject)GameObject.Find("progress");
+		obj = GameObject.Find("progress");
 		obj.transform.Translate(movex,0,0);
 	}
 	// Update is called once per frame
@@ -99,7 +99,7 @@ public class UiObj : MonoBehaviour {
 		string str = string.Format("{0:D2}",MD.GetCurrentLevel()+1);
 		for(int i = 0;i<str.Length;i++)
 		{
-			GameObject obj = (GameObject)GameObject.Find("Num"+(i+1));
+			GameObject obj = GameObject.Find("Num"+(i+1));
 			exSprite  s = (exSprite)obj.GetComponent(typeof(exSprite));
 			s.SetSprite(s.atlas,s.atlas.GetIndexByName("nums1_"+str.Substring(i,1)),false);
 		}

@@ -17,7 +17,7 @@ public class gemobj : MonoBehaviour {
 	/// </summary>
 	void gem1over()
 	{
-		GameObject g = ((Transform) transform.parent).gameObject;
+		GameObject g = transform.parent.gameObject;
 		if(null != g){
 			Collider c = (Collider)g.GetComponent(typeof(Collider));
 			if(null!=c){
@@ -28,7 +28,7 @@ public class gemobj : MonoBehaviour {
 	
 	void gem2over()
 	{
-		GameObject g = ((Transform) transform.parent).gameObject;
+		GameObject g = transform.parent.gameObject;
 		if(null != g){
 			Collider c = (Collider)g.GetComponent(typeof(Collider));
 			if(null!=c){
