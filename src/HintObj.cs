@@ -61,10 +61,10 @@ public class HintObj : MonoBehaviour {
 		Camera cam = (Camera)GameObject.Find ("Main Camera").GetComponent(typeof(Camera));
 		// 480 * aspect is the view width in world units; half the excess over 854 moves the button
 		// inward, e.g. aspect 2.0 gives (960-854)/2 = 53.
-		float boutHeight = 480 * cam.aspect;
-    	float navScisorHeight = (boutHeight-854)/2;
+		float width = 480 * cam.aspect;
+    	float movex = (width-854)/2;
 		HintBut = GameObject.Find("HintBut");
-		HintBut.transform.Translate(0-navScisorHeight,0,0);
+		HintBut.transform.Translate(0-movex,0,0);
 		HimtNumObj = GameObject.Find ("HintNum");
 		Hintbg = GameObject.Find("hintbg");
 		Hintbg.active = false;

@@ -155,7 +155,7 @@ public class LevelObj : MonoBehaviour {
 	/// <summary>
 	/// Returns the star count for this tile's level, or 0 before DisplayLevel has set it.
 	/// </summary>
-	public int GetLevelNum()
+	public int GetLevelStar()
 	{
 		if(LevelNum>=0)
 		{

@@ -11,7 +11,7 @@ public class StarObj : MonoBehaviour {
 		
 		GameObject g =transform.parent.gameObject;
 		LevelObj s = (LevelObj )g.GetComponent(typeof(LevelObj));
-		DisplayStar(s.GetLevelNum());
+		DisplayStar(s.GetLevelStar());
 	}
 	
 	// Update is called once per frame

@@ -34,23 +34,23 @@ public class UiObj : MonoBehaviour {
 	/// </summary>
 	void CallAdDisplay(int pos)
 	{
-		System.IntPtr MethodId_Toast = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartAd", "(I)V");
+		System.IntPtr methodId = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartAd", "(I)V");
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
         {
 				 jvalue[] jValArray = new jvalue[1];
         		jValArray[0] = new jvalue();
         		jValArray[0].i = pos;
-        		AndroidJNI.CallVoidMethod(obj_Activity, MethodId_Toast, jValArray);
+        		AndroidJNI.CallVoidMethod(obj_Activity, methodId, jValArray);
         }
 	}
 	
 	void CallAdClose()
 	{
-		System.IntPtr MethodId_Toast = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
+		System.IntPtr methodId = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "EndAd", "()V");
         if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass))
         {
 				 jvalue[] jValArray = new jvalue[1];
-        		AndroidJNI.CallVoidMethod(obj_Activity, MethodId_Toast, jValArray);
+        		AndroidJNI.CallVoidMethod(obj_Activity, methodId, jValArray);
         }
 	}
 	
