@@ -94,7 +94,7 @@ public class ManLevel : MonoBehaviour {
         mwidth = 480f * cam.aspect;
         // Rightmost page offset: one page of 15 levels per screen width, so MaxLevel 50 gives
         // 50/15 = 3 and a stop at -3 * mwidth.
-        mEndPos = -mwidth * ((MD.MaxLevel / 15) + 1 - 1);
+        mEndPos = -mwidth * (MD.MaxLevel / 15);
         mCurPos = 0f;
         // Half the difference from an 854-wide layout, used to push edge widgets out on wider
         // screens and in on narrower ones.

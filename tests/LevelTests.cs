@@ -1,4 +1,4 @@
-// Jobs 7, 8 and 9: playing a level, the hint and the tutorial.
+// Playing a level, the hint and the tutorial.
 using UnityEngine;
 using Xunit;
 

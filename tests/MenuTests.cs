@@ -1,4 +1,4 @@
-// Jobs 1 to 5 and 11: the intro, the menu, its toggles, the help picture and kept progress.
+// The intro, the menu, its toggles, the help picture and kept progress.
 using System.IO;
 using System.Net;
 using System.Net.Sockets;

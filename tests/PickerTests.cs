@@ -1,4 +1,4 @@
-// Job 6: the level picker.
+// The level picker.
 using UnityEngine;
 using Xunit;
 

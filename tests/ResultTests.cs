@@ -1,4 +1,4 @@
-// Job 10: the result screen.
+// The result screen.
 using UnityEngine;
 using Xunit;
 
